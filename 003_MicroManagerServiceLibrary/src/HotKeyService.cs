@@ -1,0 +1,115 @@
+using DataLibrary;
+using System.Xml.Xsl;
+using System.Xml.XPath;
+using System.Collections;
+
+
+namespace MicroManager.ServiceLibrary
+{
+	public class HotKeyService
+	{
+		#region hotkey modifiers
+		/// <summary>
+		/// Each modifier is a separate bit, so they combine with OR; Alt plus Control is 0x0003.
+		/// </summary>
+		public const byte ModAlt = 0x0001;
+		public const byte ModControl = 0x0002;
+		public const byte ModShift = 0x0004;
+		public const byte ModWin = 0x0008;
+		#endregion
+
+		private IList availableHotKeys;
+		private IList availableHotKeyModifiers;
+
+		public HotKeyService()
+		{
+			Initialize();
+		}
+
+		private void Initialize()
+		{
+			// hotkeys
+			availableHotKeys = new ArrayList();
+			// Key codes 65 to 90 equal the ASCII codes of the uppercase letters.
+			availableHotKeys.Add(new HotKey("A", (byte)65));
+			availableHotKeys.Add(new HotKey("B", (byte)66));
+			availableHotKeys.Add(new HotKey("C", (byte)67));
+			availableHotKeys.Add(new HotKey("D", (byte)68));
+			availableHotKeys.Add(new HotKey("E", (byte)69));
+			availableHotKeys.Add(new HotKey("F", (byte)70));
+			availableHotKeys.Add(new HotKey("G", (byte)71));
+			availableHotKeys.Add(new HotKey("H", (byte)72));
+			availableHotKeys.Add(new HotKey("I", (byte)73));
+			availableHotKeys.Add(new HotKey("J", (byte)74));
+			availableHotKeys.Add(new HotKey("K", (byte)75));
+			availableHotKeys.Add(new HotKey("L", (byte)76));
+			availableHotKeys.Add(new HotKey("M", (byte)77));
+			availableHotKeys.Add(new HotKey("N", (byte)78));
+			availableHotKeys.Add(new HotKey("O", (byte)79));
+			availableHotKeys.Add(new HotKey("P", (byte)80));
+			availableHotKeys.Add(new HotKey("Q", (byte)81));
+			availableHotKeys.Add(new HotKey("R", (byte)82));
+			availableHotKeys.Add(new HotKey("S", (byte)83));
+			availableHotKeys.Add(new HotKey("T", (byte)84));
+			availableHotKeys.Add(new HotKey("U", (byte)85));
+			availableHotKeys.Add(new HotKey("V", (byte)86));
+			availableHotKeys.Add(new HotKey("W", (byte)87));
+			availableHotKeys.Add(new HotKey("X", (byte)88));
+			availableHotKeys.Add(new HotKey("Y", (byte)89));
+			availableHotKeys.Add(new HotKey("Z", (byte)90));
+
+			// hotkey modifiers
+			availableHotKeyModifiers = new ArrayList();
+			// List order, not flag value, is the order callers see when enumerating modifiers.
+			availableHotKeyModifiers.Add(new HotKeyModifier("Alt", ModAlt));
+			availableHotKeyModifiers.Add(new HotKeyModifier("Win", ModWin));
+			availableHotKeyModifiers.Add(new HotKeyModifier("Shift", ModShift));
+			availableHotKeyModifiers.Add(new HotKeyModifier("Control", ModControl));
+		}
+
+		public IList AvailableHotKeys
+		{
+			get { return availableHotKeys; }
+			set { availableHotKeys = value; }
+		}
+
+		public IList AvailableHotKeyModifiers
+		{
+			get { return availableHotKeyModifiers; }
+			set { availableHotKeyModifiers = value; }
+		}
+
+		/// <summary>
+		/// Returns the first letter whose code matches, or null when none does; every list element
+		/// must be a HotKey or the loop throws InvalidCastException.
+		/// </summary>
+		public HotKey getHotKeyById(byte hotkeyCharacter)
+		{
+			foreach(HotKey hotkey in AvailableHotKeys)
+			{
+				if(hotkey.Character == hotkeyCharacter)
+				{
+					return hotkey;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Matches one flag only: a combined value such as 3 (Alt plus Control) returns null.
+		/// </summary>
+		public HotKeyModifier getHotKeyModifierById(byte modifier)
+		{
+			
+			foreach(HotKeyModifier m in AvailableHotKeyModifiers)
+			{
+				if(m.Modifier == modifier)
+				{
+					return m;
+				}
+			}
+			return null;
+		}
+
+	}
+}
