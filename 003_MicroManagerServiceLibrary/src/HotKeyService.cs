@@ -1,4 +1,4 @@
-using DataLibrary;
+using MicroManager.DataLibrary;
 using System.Xml.Xsl;
 using System.Xml.XPath;
 using System.Collections;
