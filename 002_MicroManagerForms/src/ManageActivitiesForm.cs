@@ -146,6 +146,7 @@ namespace MicroManagerForms
 			// 
 			this.labelActivityDescription.Location = new System.Drawing.Point(12, 32);
 			this.labelActivityDescription.Name = "labelActivityDescription";
+			this.labelActivityDescription.Size = new System.Drawing.Size(88, 23);
 			this.labelActivityDescription.TabIndex = 11;
 			this.labelActivityDescription.Text = "Description:";
 			// 
@@ -162,6 +163,7 @@ namespace MicroManagerForms
 			// 
 			this.labelActivityProject.Location = new System.Drawing.Point(12, 112);
 			this.labelActivityProject.Name = "labelActivityProject";
+			this.labelActivityProject.Size = new System.Drawing.Size(88, 23);
 			this.labelActivityProject.TabIndex = 13;
 			this.labelActivityProject.Text = "Project:";
 			// 
@@ -179,6 +181,7 @@ namespace MicroManagerForms
 			// 
 			this.labelStartTime.Location = new System.Drawing.Point(12, 144);
 			this.labelStartTime.Name = "labelStartTime";
+			this.labelStartTime.Size = new System.Drawing.Size(88, 23);
 			this.labelStartTime.TabIndex = 15;
 			this.labelStartTime.Text = "Start Time:";
 			// 
@@ -196,6 +199,7 @@ namespace MicroManagerForms
 			// 
 			this.labelEndTime.Location = new System.Drawing.Point(12, 176);
 			this.labelEndTime.Name = "labelEndTime";
+			this.labelEndTime.Size = new System.Drawing.Size(88, 23);
 			this.labelEndTime.TabIndex = 17;
 			this.labelEndTime.Text = "End Time:";
 			// 
