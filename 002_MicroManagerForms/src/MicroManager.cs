@@ -67,9 +67,8 @@ namespace MicroManagerForms
 			}
 			else
 			{
-				// The constructor's hideAppUntilNextInterval leaves the timer off when
-				// PromptAtStartupEnabled is false. Here it is started explicitly because no form
-				// is shown.
+				// The constructor's hideAppUntilNextInterval sets the timer from
+				// PromptIntervalEnabled. Here it is started explicitly because no form is shown.
 				mainForm.initTimer();
 				// Without a form argument the message loop runs with the window hidden. It ends
 				// only through Application.Exit.
@@ -774,8 +773,8 @@ namespace MicroManagerForms
 		private void hideAppUntilNextInterval()
 		{
 			this.Hide();
-			// The timer restarts here only when PromptAtStartupEnabled is set.
-			this.timer1.Enabled = this.microManagerService.Settings.PromptAtStartupEnabled;
+			// The timer restarts here only when PromptIntervalEnabled is set.
+			this.timer1.Enabled = this.microManagerService.Settings.PromptIntervalEnabled;
 		}
 
 		/// <summary>
@@ -792,8 +791,9 @@ namespace MicroManagerForms
 		/// </summary>
 		private void MainForm_Closing(object sender, System.ComponentModel.CancelEventArgs e)
 		{
-			// Closing is always cancelled, so the close box only hides the window. The window and
-			// its handle, which owns the hotkey registration, stay alive.
+			// Closing is cancelled for every close but the one ShutDownFinalize starts, so the close
+			// box only hides the window. The window and its handle, which owns the hotkey
+			// registration, stay alive.
 			e.Cancel = true;
 			this.Hide();
 		}
@@ -864,6 +864,8 @@ namespace MicroManagerForms
 			this.Hide();				
 			// The hotkey is released while the window handle still exists.
 			this.UnregisterAppHotKey();
+			// Unhooked so that this close, and the one Application.Exit asks for, are not cancelled.
+			this.Closing -= new System.ComponentModel.CancelEventHandler(this.MainForm_Closing);
 			this.Close();				
 			Application.Exit();
 		}
@@ -1043,7 +1045,6 @@ namespace MicroManagerForms
 
 		public void initTimer()
 		{
-			((System.ComponentModel.ISupportInitialize)(this.timer1)).BeginInit();
 			this.timer1.Start();
 		}
 

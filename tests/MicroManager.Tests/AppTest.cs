@@ -30,6 +30,10 @@ namespace MicroManager.Tests
 
 		public void Dispose()
 		{
+			foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+			{
+				form.Dispose();
+			}
 			Environment.CurrentDirectory = this.previousDirectory;
 			Directory.Delete(this.directory, true);
 		}
