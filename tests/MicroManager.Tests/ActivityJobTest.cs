@@ -88,7 +88,7 @@ namespace MicroManager.Tests
 		}
 
 		[Fact]
-		public void ExportWritesOneRowPerProjectWithItsHoursForEachDay()
+		public void ExportWritesOneRowPerProjectWithItsHoursForEachDayAndStaysOpenOnAFailure()
 		{
 			createProjects();
 			createActivity(1, new DateTime(2026, 11, 2, 9, 0, 0), 2);
@@ -101,6 +101,10 @@ namespace MicroManager.Tests
 			WhenShown<ExportWizardForm>(dialog =>
 			{
 				Assert.Equal("November", Find<ComboBox>(dialog, "comboBoxMonth").Text);
+				Find<TextBox>(dialog, "textBoxExportFile").Text = Path.Combine(this.directory, "missing", "november.csv");
+				WhenShown(box => !(box is ExportWizardForm) && box.Text == "Export", box => box.Close());
+				Find<Button>(dialog, "buttonExport").PerformClick();
+				Assert.True(dialog.Visible);
 				Find<TextBox>(dialog, "textBoxExportFile").Text = exportFile;
 				WhenShown(box => !(box is ExportWizardForm) && box.Text == "Export", box => { done = true; box.Close(); });
 				Find<Button>(dialog, "buttonExport").PerformClick();
