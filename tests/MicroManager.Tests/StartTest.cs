@@ -21,7 +21,8 @@ namespace MicroManager.Tests
 			File.WriteAllText("settings.xml", File.ReadAllText("settings.xml").Replace(">20<", ">7<"));
 			MainForm second = Start();
 			Assert.Equal(7, Find<ComboBox>(second, "comboBoxActivityHistory").MaxDropDownItems);
-			Assert.Equal(new[] { "default" }, new[] { Find<ComboBox>(second, "comboBoxProjects").Text });
+			Assert.Equal("default", Find<ComboBox>(second, "comboBoxProjects").Text);
+			Assert.Single(File.ReadAllLines("projects.txt"));
 		}
 	}
 }
