@@ -94,17 +94,17 @@ namespace MicroManager.DataLibrary
         public void update(ActivityDTO activity)
         {
             // Sorting runs on a clone so the cache keeps file order, and file order decides the
-            // next key.
-            ArrayList tempCache = (ArrayList)activityCache.Clone();
+            // next key. findAll loads the cache first, so a new DAO finds the stored record.
+            ArrayList tempCache = (ArrayList)findAll().Clone();
             tempCache.Sort(new ActivityDTOCompare(ActivityDTOCompare.SortOrder.IdAsc));
 
-            // The index found in the sorted clone is used on the unsorted cache, so the two line
-            // up only while the cache is already in ascending Id order.
+            // The record found in the sorted clone is replaced at its own place in the cache, so
+            // the file keeps its order.
             int found = tempCache.BinarySearch(activity, new ActivityDTOCompare(ActivityDTOCompare.SortOrder.IdAsc));
             if (found >= 0)
             {
                 // Nothing happens when no record has the same Id; a match rewrites the whole file.
-                activityCache[found] = activity;
+                activityCache[activityCache.IndexOf(tempCache[found])] = activity;
                 save();
             }
         }
@@ -170,9 +170,9 @@ namespace MicroManager.DataLibrary
         /// </summary>
         private ActivityDTO mapLineToActivity(string line)
         {
-            // Regex.Split treats the delimiter as a pattern, so a delimiter with regex
-            // metacharacters splits differently from the plain text that mapActivityToLine writes.
-            string[] parts = Regex.Split(line.ToString(), this.delimiter);
+            // The delimiter is matched as the plain text that mapActivityToLine writes, and the
+            // fifth field, the description, keeps the rest of the line.
+            string[] parts = new Regex(Regex.Escape(this.delimiter)).Split(line.ToString(), 5);
             IEnumerator list = parts.GetEnumerator();
             ActivityDTO obj = new ActivityDTO();
 
@@ -216,8 +216,7 @@ namespace MicroManager.DataLibrary
             line.Append(activity.StartTime).Append(this.delimiter);
             line.Append(activity.EndTime).Append(this.delimiter);
             line.Append(activity.ProjectId).Append(this.delimiter);
-            // A description that contains the delimiter splits into extra fields when read, and
-            // only the part before the first delimiter comes back.
+            // The description comes last, so one that contains the delimiter reads back whole.
             line.Append(activity.Description);
             
             return line.ToString();

@@ -22,8 +22,8 @@ namespace MicroManager.DataLibrary
         /// </summary>
         private long projectId;
         /// <summary>
-        /// Holds free text; it is the last field on its line, so it may not contain the delimiter
-        /// and read back whole.
+        /// Holds free text; it is the last field on its line, so it reads back whole even when it
+        /// contains the delimiter.
         /// </summary>
         private string description;
    

@@ -98,7 +98,7 @@ namespace MicroManager.DataLibrary
             // Only interested in the first value string, so do a pattern match
             // on that only.  If serching in other columns, these will need to
             // be added to the pattern.
-            string searchPattern = "^" + id + "\\t.*";
+            string searchPattern = "^" + id + Regex.Escape(this.delimiter) + ".*";
             ArrayList resultSet = new ArrayList();
 
             ArrayList linesInFile = dataAdaptor.retreive(searchPattern);
@@ -125,17 +125,17 @@ namespace MicroManager.DataLibrary
         public void update(ProjectDTO project)
         {
             // Sorting runs on a clone so the cache keeps file order, and file order decides the
-            // next key.
-            ArrayList tempCache = (ArrayList)projectCache.Clone();
+            // next key. findAll loads the cache first, so a new DAO finds the stored record.
+            ArrayList tempCache = (ArrayList)findAll().Clone();
             tempCache.Sort(new ProjectDTOCompare(ProjectDTOCompare.SortOrder.IdAsc));
 
-            // The index found in the sorted clone is used on the unsorted cache, so the two line
-            // up only while the cache is already in ascending Id order.
+            // The record found in the sorted clone is replaced at its own place in the cache, so
+            // the file keeps its order.
             int found = tempCache.BinarySearch(project, new ProjectDTOCompare(ProjectDTOCompare.SortOrder.IdAsc));
             if (found >= 0)
             {
                 // LastModifiedDate is stored as given; update does not stamp it.
-                projectCache[found] = project;
+                projectCache[projectCache.IndexOf(tempCache[found])] = project;
                 save();
             }
         }
@@ -207,9 +207,9 @@ namespace MicroManager.DataLibrary
         /// <returns>ProjectDTO</returns>
         private ProjectDTO mapLineToProject(string line)
         {
-            // Regex.Split treats the delimiter as a pattern, so a delimiter with regex
-            // metacharacters splits differently from the plain text that mapProjectToLine writes.
-            string[] parts = Regex.Split(line.ToString(), this.delimiter);
+            // The delimiter is matched as the plain text that mapProjectToLine writes, and the
+            // seventh field, the description, keeps the rest of the line.
+            string[] parts = new Regex(Regex.Escape(this.delimiter)).Split(line.ToString(), 7);
             IEnumerator list = parts.GetEnumerator();
 
             ProjectDTO project = new ProjectDTO();

@@ -54,6 +54,42 @@ namespace MicroManager.Tests
 		}
 
 		[Fact]
+		public void UpdatesOnAFreshDaoReplaceTheirOwnRecordWhateverTheFileOrder()
+		{
+			ProjectDAO projects = new ProjectDAO("projects.txt", "\t");
+			ActivityDAO activities = new ActivityDAO("activities.txt", "\t");
+			for (int i = 1; i <= 3; i++)
+			{
+				projects.create(project("P" + i));
+				ActivityDTO created = new ActivityDTO();
+				created.Description = "A" + i;
+				activities.create(created);
+			}
+			File.WriteAllLines("projects.txt", File.ReadAllLines("projects.txt").Reverse());
+
+			ProjectDTO renamed = new ProjectDAO("projects.txt", "\t").findById(1);
+			renamed.Name = "Renamed";
+			new ProjectDAO("projects.txt", "\t").update(renamed);
+			ActivityDTO changed = new ActivityDTO();
+			changed.Id = 2;
+			changed.Description = "Changed";
+			new ActivityDAO("activities.txt", "\t").update(changed);
+			Assert.Equal(new[] { "P3", "P2", "Renamed" }, File.ReadAllLines("projects.txt").Select(line => line.Split('\t')[5]));
+			Assert.Equal(new[] { "A1", "Changed", "A3" }, File.ReadAllLines("activities.txt").Select(line => line.Split('\t')[4]));
+		}
+
+		[Fact]
+		public void ProjectsAreFoundAndReadBackWithADelimiterOtherThanTab()
+		{
+			ProjectDAO first = new ProjectDAO("projects.txt", "|");
+			first.create(project("P1"));
+			first.create(project("P2"));
+			ProjectDAO second = new ProjectDAO("projects.txt", "|");
+			Assert.Equal("P2", second.findById(2).Name);
+			Assert.Equal(new[] { "P1", "P2" }, second.findAll().Cast<ProjectDTO>().Select(p => p.Name));
+		}
+
+		[Fact]
 		public void TheDefaultProjectIsWrittenOnceAndDisabledProjectsAreNotOffered()
 		{
 			Assert.Equal("default", ((Project)new ProjectService().getAllProjects()[0]).Name);
