@@ -149,9 +149,11 @@ namespace MicroManager.ServiceLibrary
                 XmlSerializer myXmlSerializer = new XmlSerializer(this.GetType());
                 // A missing directory raises DirectoryNotFoundException, which is reported as
                 // OtherException.
-                FileStream myWriter = new FileStream(thePath, FileMode.Create);
-                myXmlSerializer.Serialize(myWriter, this);
-                myWriter.Close();
+                // The using block closes the file on an error as well.
+                using (FileStream myWriter = new FileStream(thePath, FileMode.Create))
+                {
+                    myXmlSerializer.Serialize(myWriter, this);
+                }
             }
             catch (FileNotFoundException ex)
             {
@@ -186,16 +188,16 @@ namespace MicroManager.ServiceLibrary
             try
             {
                 XmlSerializer mySerializer = new XmlSerializer(this.GetType());
-                FileStream myFileStream = new FileStream(thePath, FileMode.Open);
                 AppSettingsBase obj;
-                obj = (AppSettingsBase)mySerializer.Deserialize(CreateSafeReader(myFileStream));
-                myFileStream.Close();
+                using (FileStream myFileStream = new FileStream(thePath, FileMode.Open))
+                {
+                    obj = (AppSettingsBase)mySerializer.Deserialize(CreateSafeReader(myFileStream));
+                }
                 return obj;
             }
             catch (FileNotFoundException ex)
             {
-                // A missing file is reported as OtherException here, unlike SaveAppSettings.
-                e = new AppSettingsEventArgs(settingsEventReason.OtherException, ex);
+                e = new AppSettingsEventArgs(settingsEventReason.FileNotFound, ex);
                 if (SettingsEvent != null)
                 {
                     SettingsEvent(this, e);
@@ -225,8 +227,11 @@ namespace MicroManager.ServiceLibrary
             try
             {
                 XmlSerializer mySerializer = new XmlSerializer(this.GetType());
-                FileStream myFileStream = new FileStream(thePath, FileMode.Open);
-                obj = (AppSettingsBase)mySerializer.Deserialize(CreateSafeReader(myFileStream));
+                // The using block closes the file before the copy, and on an error as well.
+                using (FileStream myFileStream = new FileStream(thePath, FileMode.Open))
+                {
+                    obj = (AppSettingsBase)mySerializer.Deserialize(CreateSafeReader(myFileStream));
+                }
 
                 foreach (PropertyInfo pInfo in this.GetType().GetProperties())
                 {
@@ -246,16 +251,13 @@ namespace MicroManager.ServiceLibrary
 
                     }
                 }
-                // Stream is closed only on success; after an exception it stays open until
-                // collected.
-                myFileStream.Close();
 
 
             }
             catch (FileNotFoundException ex)
             {
 
-                e = new AppSettingsEventArgs(settingsEventReason.OtherException, ex);
+                e = new AppSettingsEventArgs(settingsEventReason.FileNotFound, ex);
                 if (SettingsEvent != null)
                 {
                     SettingsEvent(this, e);

@@ -146,12 +146,12 @@ namespace MicroManager.ServiceLibrary
 		}
 
 		/// <summary>
-		/// The hash is per instance, so Hashtable keys of equal projects from different lookups do
-		/// not merge.
+		/// The hash comes from the Id, as Equals does, so equal projects from different lookups
+		/// find the same Hashtable key.
 		/// </summary>
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return this.Id.GetHashCode();
 		}
 
         #endregion Utility Methods

@@ -22,7 +22,8 @@ namespace MicroManager.ServiceLibrary
         }
 
         /// <summary>
-        /// Fields are reused, so calling build twice adds to projectList from the earlier call.
+        /// Fields are reused; the project list is cleared on each call, so a second build holds
+        /// only its own projects.
         /// </summary>
         public System.Collections.Hashtable build(Activity[] activities)
         {
@@ -94,6 +95,7 @@ namespace MicroManager.ServiceLibrary
 
         private void saveProjectList()
         {
+            projectList.Clear();
             foreach (Activity activity in activities)
             {
                 if (!projectList.Contains(activity.Project))

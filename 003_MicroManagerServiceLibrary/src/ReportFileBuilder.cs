@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 
 namespace MicroManager.ServiceLibrary
@@ -38,27 +39,38 @@ namespace MicroManager.ServiceLibrary
                     writer.Write("Business Code,Project Name");
                     foreach (ProjectAmount projectAmount in listOfProjectAmount)
                     {
-                        writer.Write("," + projectAmount.Date.ToString("MM/dd/yyyy"));
+                        writer.Write("," + projectAmount.Date.ToString("MM/dd/yyyy", CultureInfo.InvariantCulture));
                     }
                     writer.Write(writer.NewLine);
                 }
-                // Names and codes are written without quoting, so a comma inside them shifts the
-                // columns.
                 String businessId = (project.BusinessId == null) ? "" : project.BusinessId;
                 String name = (project.Name == null) ? "" : project.Name;
 
-                writer.Write(businessId + "," + name);
+                writer.Write(csvField(businessId) + "," + csvField(name));
                 foreach (ProjectAmount amount in listOfProjectAmount)
                 {
-                    // Math.Round uses banker's rounding and the current culture's number format,
-                    // which may use a comma decimal separator.
-                    writer.Write("," + Math.Round(amount.Amount, ROUND_DECIMALS));
+                    // Math.Round uses banker's rounding; the invariant culture keeps a point as the
+                    // decimal separator, so an hour value stays one column.
+                    writer.Write("," + Math.Round(amount.Amount, ROUND_DECIMALS).ToString(CultureInfo.InvariantCulture));
                 }
                 writer.Write(writer.NewLine);
                 isFirstIteration = true;
             }
             writer.Flush();
             writer.Close();
+        }
+
+        /// <summary>
+        /// Quotes a field that holds a comma, a quote or a line break, doubling its quotes, so it
+        /// stays one column.
+        /// </summary>
+        private static string csvField(string field)
+        {
+            if (field.IndexOfAny(new char[] { ',', '"', '\r', '\n' }) < 0)
+            {
+                return field;
+            }
+            return "\"" + field.Replace("\"", "\"\"") + "\"";
         }
     }
 }

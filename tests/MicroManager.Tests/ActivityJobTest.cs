@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
@@ -90,10 +91,15 @@ namespace MicroManager.Tests
 		[Fact]
 		public void ExportWritesOneRowPerProjectWithItsHoursForEachDayAndStaysOpenOnAFailure()
 		{
+			CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("de-DE");
 			createProjects();
+			Project gamma = new Project();
+			gamma.Name = "Gamma, Inc.";
+			new ProjectService().createProject(gamma);
 			createActivity(1, new DateTime(2026, 11, 2, 9, 0, 0), 2);
 			createActivity(2, new DateTime(2026, 11, 2, 11, 0, 0), 0.5);
 			createActivity(1, new DateTime(2026, 11, 3, 9, 0, 0), 1.25);
+			createActivity(3, new DateTime(2026, 11, 3, 10, 15, 0), 0.75);
 			MainForm form = Start();
 			form.Show();
 			string exportFile = Path.Combine(this.directory, "november.csv");
@@ -113,7 +119,7 @@ namespace MicroManager.Tests
 			Assert.True(done);
 			string[] lines = File.ReadAllLines(exportFile);
 			Assert.Equal("Business Code,Project Name,11/02/2026,11/03/2026", lines[0]);
-			Assert.Equal(new[] { ",Beta,0.5,0", "none,default,2,1.25" }, new[] { lines[1], lines[2] }.OrderBy(line => line));
+			Assert.Equal(new[] { ",\"Gamma, Inc.\",0,0.75", ",Beta,0.5,0", "none,default,2,1.25" }, lines.Skip(1).OrderBy(line => line, StringComparer.Ordinal));
 		}
 	}
 }

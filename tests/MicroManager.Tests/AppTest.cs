@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -34,6 +35,7 @@ namespace MicroManager.Tests
 			{
 				form.Dispose();
 			}
+			CultureInfo.DefaultThreadCurrentCulture = null;
 			Environment.CurrentDirectory = this.previousDirectory;
 			Directory.Delete(this.directory, true);
 		}

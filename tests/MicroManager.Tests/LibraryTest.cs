@@ -111,7 +111,10 @@ namespace MicroManager.Tests
 			activityService.createActivity(activity(1, new DateTime(2026, 1, 20, 9, 0, 0)));
 			activityService.createActivity(activity(1, new DateTime(2026, 3, 2, 9, 0, 0)));
 
-			Assert.Equal(2, activityService.getActivityByMonthYear(1, 2026).Count);
+			ArrayList january = activityService.getActivityByMonthYear(1, 2026);
+			Assert.Equal(2, january.Count);
+			Hashtable hours = new ProjectAmountHashtableBuilder().build((Activity[])january.ToArray(typeof(Activity)));
+			Assert.Equal(20, ((IList)hours[new ProjectService().findById(1)]).Count);
 			ArrayList years = new ReportService().getReportYears();
 			Assert.Equal(new[] { "2025: December", "2026: January March" }, years.Cast<ActivityYear>()
 				.Select(year => year.Year + ": " + string.Join(" ", year.Months.Select(month => month.Name))));
