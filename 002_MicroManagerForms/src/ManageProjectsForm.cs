@@ -259,8 +259,13 @@ namespace MicroManagerForms
 			}
 		}
 
+		/// <summary>
+		/// Enter clicks OK while focus may still be in the settings group, so the edits are copied
+		/// to the selected item here as well.
+		/// </summary>
 		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
+			synchProjectSettingsValuesToListBoxItems();
 			saveFormChanges();
 			this.Close();
 		}
@@ -291,6 +296,7 @@ namespace MicroManagerForms
 		{
 			NewProjectForm newProjectForm = new NewProjectForm(this.projectService);
 			newProjectForm.ShowDialog();
+			newProjectForm.Dispose();
 			// Reloading puts fresh objects from the service in the list. Edits made here but not
 			// yet saved with OK are dropped.
 			initListBoxProjects();

@@ -663,13 +663,19 @@ namespace MicroManagerForms
         /// </summary>
         private void saveActivity()
         {
+            // A project must be selected. With no enabled project nothing is stored, and the
+            // current activity goes on.
+            if (this.comboBoxProjects.SelectedItem == null)
+            {
+                MessageBox.Show(this, "Please select a project for this activity", "Select Project", MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                return;
+            }
+
             // Stop the current activity
             Activity activity = this.microManagerService.stopActivity();
 
             // Set the description and project on the new activity object
             activity.Description = this.textBoxActivity.Text;
-            // A project must be selected. With an empty project list SelectedItem is null and this
-            // cast throws before anything is stored.
             activity.ProjectId = ((Project)this.comboBoxProjects.SelectedItem).Id;
 
             // Save the current activity
@@ -822,6 +828,9 @@ namespace MicroManagerForms
                 // Passing false honours PromptAtCloseEnabled here, unlike the menu exits. It runs
                 // after base.WndProc so default handling of the message comes first.
                 ShutDown(false);
+                // The cancelled Closing refused the end of the session; it is allowed once the
+                // shutdown is done, and refused only while the last activity is still to be saved.
+                m.Result = (IntPtr)(this.isApplicationShuttingDown ? 0 : 1);
             }		
         }
 		
@@ -1132,6 +1141,8 @@ namespace MicroManagerForms
 		private void menuItemSystrayManageProjects_Click(object sender, System.EventArgs e)
 		{
 			openManageProjectsForm();
+			// The list is refreshed after the dialog so enabled or renamed projects show.
+			this.refreshProjectList();
 		}
 
 		/// <summary>

@@ -86,7 +86,6 @@ namespace MicroManagerForms
 			this.groupBoxProjectSettings.TabIndex = 13;
 			this.groupBoxProjectSettings.TabStop = false;
 			this.groupBoxProjectSettings.Text = "New Project Settings";
-			this.groupBoxProjectSettings.Validated += new System.EventHandler(this.groupBoxProjectSettings_Validated);
 			// 
 			// checkBoxProjectEnabled
 			// 
@@ -155,11 +154,11 @@ namespace MicroManagerForms
 			// 
 			// buttonOK
 			// 
-			this.buttonOK.DialogResult = System.Windows.Forms.DialogResult.OK;
 			this.buttonOK.Location = new System.Drawing.Point(192, 208);
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.TabIndex = 15;
 			this.buttonOK.Text = "OK";
+			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
 			// 
 			// NewProjectForm
 			// 
@@ -183,14 +182,14 @@ namespace MicroManagerForms
 		#endregion
 
 		/// <summary>
-		/// The save runs when focus leaves the settings group and validation passes, not from OK
-		/// itself, which has no click handler here.
+		/// The save runs from OK alone, so Cancel adds nothing. OK closes the dialog only once the
+		/// project is saved.
 		/// </summary>
-		private void groupBoxProjectSettings_Validated(object sender, System.EventArgs e)
+		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
 			if (this.saveNewProjectSettings())
 			{
-				this.Close();
+				this.DialogResult = DialogResult.OK;
 			}
 		}
 

@@ -108,12 +108,15 @@ namespace MicroManagerForms
 		{
 			settings.PromptAtStartupEnabled = checkBoxPromptForActivityAtStartup.Checked;
 			settings.PromptIntervalEnabled = checkBoxPromptForActivityEvery.Checked;
-			// Converts minutes back to milliseconds, e.g. 15 * 60 * 1000 = 900000.
-			settings.PromptInterval = Convert.ToDouble(textBoxPromptInterval.Text.Trim()) * 60 * 1000;
+			// Converts minutes back to milliseconds, e.g. 15 * 60 * 1000 = 900000. An unchecked box
+			// may hold any text, so the stored value is kept.
+			if (checkBoxPromptForActivityEvery.Checked)
+				settings.PromptInterval = Convert.ToDouble(textBoxPromptInterval.Text.Trim()) * 60 * 1000;
 			settings.PromptAtCloseEnabled = checkBoxPromptForActivityOnClose.Checked;
 
 			settings.RememberActivityHistoryEnabled = checkBoxRememberLastActivitiesEntered.Checked;
-			settings.MaxActivityHistoryCount = Convert.ToInt32(textBoxActivityHistoryRemembered.Text.Trim());
+			if (checkBoxRememberLastActivitiesEntered.Checked)
+				settings.MaxActivityHistoryCount = Convert.ToInt32(textBoxActivityHistoryRemembered.Text.Trim());
 			settings.ShowLastActivityEnteredEnabled = checkBoxShowLastActivityEnteredInTextBox.Checked;
 			
 			// The casts rely on the items coming from the HotKeyService lists bound in the
@@ -175,7 +178,6 @@ namespace MicroManagerForms
 			this.tabControlOptions.Size = new System.Drawing.Size(432, 272);
 			this.tabControlOptions.TabIndex = 0;
 			this.tabControlOptions.Validating += new System.ComponentModel.CancelEventHandler(this.tabControlOptions_Validating);
-			this.tabControlOptions.Validated += new System.EventHandler(this.tabControlOptions_Validated);
 			// 
 			// tabPageMain
 			// 
@@ -344,6 +346,7 @@ namespace MicroManagerForms
 			this.buttonOK.Name = "buttonOK";
 			this.buttonOK.TabIndex = 2;
 			this.buttonOK.Text = "OK";
+			this.buttonOK.Click += new System.EventHandler(this.buttonOK_Click);
 			// 
 			// comboBoxHotkeyModifier2
 			// 
@@ -396,8 +399,8 @@ namespace MicroManagerForms
 			if (errorMessage != null)
 			{
 				MessageBox.Show(this, errorMessage, caption, MessageBoxButtons.OK, MessageBoxIcon.Error);
-				// Cancelling keeps focus in the tab control, so Validated does not run and nothing
-				// is saved.
+				// Cancelling keeps focus in the tab control, so the click on OK does not go through
+				// and nothing is saved.
 				e.Cancel = true;
 			}
 		}
@@ -407,9 +410,14 @@ namespace MicroManagerForms
 			return validateCheckboxWithNumericTextBox(checkBoxPromptForActivityEvery, textBoxPromptInterval, 0);
 		}
 
+		/// <summary>
+		/// The count is stored as a whole number, so a checked box refuses a fraction too.
+		/// </summary>
 		private bool validateTextBoxActivityHistoryRemembered()
 		{
-			return validateCheckboxWithNumericTextBox(checkBoxRememberLastActivitiesEntered, textBoxActivityHistoryRemembered, 1);
+			int count;
+			return validateCheckboxWithNumericTextBox(checkBoxRememberLastActivitiesEntered, textBoxActivityHistoryRemembered, 1)
+				&& (!checkBoxRememberLastActivitiesEntered.Checked || Int32.TryParse(textBoxActivityHistoryRemembered.Text.Trim(), out count));
 		}
 
 		/// <summary>
@@ -456,12 +464,13 @@ namespace MicroManagerForms
 		}
 
 		/// <summary>
-		/// Validated only runs when Validating was not cancelled, so the settings object is only
-		/// written from input that passed the checks.
+		/// The shared settings are written on OK alone, so Cancel leaves them as they were. The
+		/// checks are asked again, since a click can come without focus leaving the tab control.
 		/// </summary>
-		private void tabControlOptions_Validated(object sender, System.EventArgs e)
+		private void buttonOK_Click(object sender, System.EventArgs e)
 		{
-			saveFormChangesToSettings();
+			if (validateTextBoxPromptInterval() && validateTextBoxActivityHistoryRemembered())
+				saveFormChangesToSettings();
 		}
 	}
 }

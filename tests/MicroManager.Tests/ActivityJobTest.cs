@@ -71,6 +71,23 @@ namespace MicroManager.Tests
 		}
 
 		[Fact]
+		public void SaveWithoutAnEnabledProjectWarnsAndStoresNothing()
+		{
+			ProjectService projectService = new ProjectService();
+			Project project = (Project)projectService.getAllProjects()[0];
+			project.Enabled = false;
+			projectService.updateProject(project);
+			MainForm form = Start();
+			form.Show();
+			bool warned = false;
+			WhenShown(box => box.Text == "Select Project", box => { warned = true; box.Close(); });
+			Find<Button>(form, "buttonSaveActivity").PerformClick();
+			Assert.True(warned);
+			Assert.True(form.Visible);
+			Assert.Empty(File.ReadAllLines("activities.txt"));
+		}
+
+		[Fact]
 		public void ManageActivitiesStoresTheChangedDescriptionAndProject()
 		{
 			createProjects();

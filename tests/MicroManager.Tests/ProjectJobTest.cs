@@ -19,10 +19,18 @@ namespace MicroManager.Tests
 				{
 					WhenShown(box => box.Text == "Enter Project Name", box => { warned = true; box.Close(); });
 					Find<TextBox>(newProject, "textBoxProjectName").Focus();
-					Find<Button>(newProject, "buttonOK").Focus();
-					Find<TextBox>(newProject, "textBoxProjectName").Focus();
+					Find<Button>(newProject, "buttonOK").PerformClick();
+					Assert.True(newProject.Visible);
 					Find<TextBox>(newProject, "textBoxProjectName").Text = "Beta";
-					Find<Button>(newProject, "buttonOK").Focus();
+					Find<Button>(newProject, "buttonOK").PerformClick();
+				});
+				Find<Button>(dialog, "buttonNewProject").PerformClick();
+				WhenShown<NewProjectForm>(newProject =>
+				{
+					Find<TextBox>(newProject, "textBoxProjectName").Focus();
+					Find<TextBox>(newProject, "textBoxProjectName").Text = "Cancelled";
+					Find<Button>(newProject, "buttonCancel").Focus();
+					Find<Button>(newProject, "buttonCancel").PerformClick();
 				});
 				Find<Button>(dialog, "buttonNewProject").PerformClick();
 				Find<ListBox>(dialog, "listBoxProjects").SelectedIndex = 0;
@@ -31,7 +39,7 @@ namespace MicroManager.Tests
 				Find<TextBox>(dialog, "textBoxProjectBusinessCode").Text = "B-7";
 				Find<TextBox>(dialog, "textBoxProjectDescription").Text = "Changed";
 				Find<CheckBox>(dialog, "checkBoxProjectEnabled").Checked = false;
-				Find<Button>(dialog, "buttonOK").Focus();
+				// Enter clicks OK while the focus stays in the settings group.
 				Find<Button>(dialog, "buttonOK").PerformClick();
 			});
 			form.Menu.MenuItems[1].MenuItems[0].PerformClick();

@@ -1,6 +1,7 @@
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
+using MicroManager.ServiceLibrary;
 using MicroManagerForms;
 using Xunit;
 
@@ -49,6 +50,9 @@ namespace MicroManager.Tests
 				historyCount.Text = "1";
 				WhenShown(box => box.Text == "Error", box => { refusals++; box.Close(); });
 				ok.Focus();
+				historyCount.Text = "2.5";
+				WhenShown(box => box.Text == "Error", box => { refusals++; box.Close(); });
+				ok.Focus();
 				historyCount.Text = "5";
 				ComboBox key = Find<ComboBox>(dialog, "comboBoxHotkeyCharacter");
 				key.SelectedIndex = key.FindStringExact("K");
@@ -56,7 +60,7 @@ namespace MicroManager.Tests
 				ok.PerformClick();
 			});
 			form.Menu.MenuItems[1].MenuItems[2].PerformClick();
-			Assert.Equal(2, refusals);
+			Assert.Equal(3, refusals);
 			string settings = File.ReadAllText("settings.xml");
 			Assert.Contains("<PromptInterval>900000</PromptInterval>", settings);
 			Assert.Contains("<HotKeyCharacter>75</HotKeyCharacter>", settings);
@@ -64,6 +68,37 @@ namespace MicroManager.Tests
 			Assert.Equal(5, Find<ComboBox>(form, "comboBoxActivityHistory").MaxDropDownItems);
 			PressKeys("ctrl+shift+k");
 			Assert.True(WaitFor(() => !form.Visible));
+		}
+
+		[Fact]
+		public void OptionsCancelKeepsTheSettingsAndUncheckedBoxesIgnoreTheirText()
+		{
+			MainForm form = Start();
+			form.Show();
+			MicroManagerAppSettings settings = Field<MicroManagerService>(form, "microManagerService").Settings;
+			WhenShown<OptionsForm>(dialog =>
+			{
+				Find<TextBox>(dialog, "textBoxPromptInterval").Focus();
+				Find<TextBox>(dialog, "textBoxPromptInterval").Text = "10";
+				Find<Button>(dialog, "buttonOK").Focus();
+				Find<Button>(dialog, "buttonCancel").PerformClick();
+			});
+			form.Menu.MenuItems[1].MenuItems[2].PerformClick();
+			Assert.Equal(1800000d, settings.PromptInterval);
+
+			WhenShown<OptionsForm>(dialog =>
+			{
+				Find<TextBox>(dialog, "textBoxPromptInterval").Focus();
+				Find<TextBox>(dialog, "textBoxPromptInterval").Text = "";
+				Find<TextBox>(dialog, "textBoxActivityHistoryRemembered").Text = "";
+				Find<CheckBox>(dialog, "checkBoxPromptForActivityEvery").Checked = false;
+				Find<CheckBox>(dialog, "checkBoxRememberLastActivitiesEntered").Checked = false;
+				Find<Button>(dialog, "buttonOK").Focus();
+				Find<Button>(dialog, "buttonOK").PerformClick();
+			});
+			form.Menu.MenuItems[1].MenuItems[2].PerformClick();
+			Assert.Contains("<PromptIntervalEnabled>false</PromptIntervalEnabled>", File.ReadAllText("settings.xml"));
+			Assert.Contains("<RememberActivityHistoryEnabled>false</RememberActivityHistoryEnabled>", File.ReadAllText("settings.xml"));
 		}
 
 		[Fact]
