@@ -216,8 +216,9 @@ namespace MicroManager.DataLibrary
             line.Append(activity.StartTime).Append(this.delimiter);
             line.Append(activity.EndTime).Append(this.delimiter);
             line.Append(activity.ProjectId).Append(this.delimiter);
-            // The description comes last, so one that contains the delimiter reads back whole.
-            line.Append(activity.Description);
+            // The description comes last, so one that contains the delimiter reads back whole. Its
+            // line breaks become spaces, so the record stays on one line of the file.
+            line.Append(Regex.Replace(activity.Description + "", "\r\n|\r|\n", " "));
             
             return line.ToString();
         }

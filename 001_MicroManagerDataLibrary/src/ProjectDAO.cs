@@ -268,7 +268,8 @@ namespace MicroManager.DataLibrary
             line.Append(project.LastModifiedDate).Append(this.delimiter);
             // A name containing the delimiter shifts every later field when the line is read back.
             line.Append(project.Name).Append(this.delimiter);
-            line.Append(project.Description);
+            // Line breaks in the description become spaces, so the record stays on one line.
+            line.Append(Regex.Replace(project.Description + "", "\r\n|\r|\n", " "));
             
             return line.ToString();
         }

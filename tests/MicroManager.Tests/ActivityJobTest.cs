@@ -68,6 +68,11 @@ namespace MicroManager.Tests
 			history.SelectedIndex = 1;
 			Assert.Equal("Wrote the report", description.Text);
 			Assert.Equal("default", projects.Text);
+
+			form.Show();
+			description.Text = "Pasted\r\ntwo lines";
+			Find<Button>(form, "buttonSaveActivity").PerformClick();
+			Assert.EndsWith("\tPasted two lines", File.ReadAllLines("activities.txt")[2]);
 		}
 
 		[Fact]

@@ -37,7 +37,7 @@ namespace MicroManager.Tests
 				Find<TextBox>(dialog, "textBoxProjectName").Focus();
 				Find<TextBox>(dialog, "textBoxProjectName").Text = "Renamed";
 				Find<TextBox>(dialog, "textBoxProjectBusinessCode").Text = "B-7";
-				Find<TextBox>(dialog, "textBoxProjectDescription").Text = "Changed";
+				Find<TextBox>(dialog, "textBoxProjectDescription").Text = "Changed\r\ntoo";
 				Find<CheckBox>(dialog, "checkBoxProjectEnabled").Checked = false;
 				// Enter clicks OK while the focus stays in the settings group.
 				Find<Button>(dialog, "buttonOK").PerformClick();
@@ -46,7 +46,7 @@ namespace MicroManager.Tests
 			Assert.True(warned);
 			string[] projects = File.ReadAllLines("projects.txt");
 			Assert.Equal(2, projects.Length);
-			Assert.Matches("^2\tB-7\tFalse\t.*\tRenamed\tChanged$", projects[1]);
+			Assert.Matches("^2\tB-7\tFalse\t.*\tRenamed\tChanged too$", projects[1]);
 		}
 	}
 }
