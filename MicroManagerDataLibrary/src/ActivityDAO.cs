@@ -172,7 +172,7 @@ namespace MicroManager.DataLibrary
         {
             // The delimiter is matched as the plain text that mapActivityToLine writes, and the
             // fifth field, the description, keeps the rest of the line.
-            string[] parts = new Regex(Regex.Escape(this.delimiter)).Split(line.ToString(), 5);
+            string[] parts = new Regex(Regex.Escape(this.delimiter)).Split(line, 5);
             IEnumerator list = parts.GetEnumerator();
             ActivityDTO obj = new ActivityDTO();
 

@@ -209,7 +209,7 @@ namespace MicroManager.DataLibrary
         {
             // The delimiter is matched as the plain text that mapProjectToLine writes, and the
             // seventh field, the description, keeps the rest of the line.
-            string[] parts = new Regex(Regex.Escape(this.delimiter)).Split(line.ToString(), 7);
+            string[] parts = new Regex(Regex.Escape(this.delimiter)).Split(line, 7);
             IEnumerator list = parts.GetEnumerator();
 
             ProjectDTO project = new ProjectDTO();
