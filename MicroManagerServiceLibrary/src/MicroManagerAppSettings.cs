@@ -15,8 +15,8 @@ namespace MicroManager.ServiceLibrary
         /// <summary>
         /// Each hotkey default replaces a stored 0, so 0 can never be kept as a real value.
         /// </summary>
-        private const byte DEFAULT_HOTKEY_MODIFIER_1 = 2;
-        private const byte DEFAULT_HOTKEY_MODIFIER_2 = 4;
+        private const byte DEFAULT_HOTKEY_MODIFIER_1 = HotKeyService.ModControl;
+        private const byte DEFAULT_HOTKEY_MODIFIER_2 = HotKeyService.ModShift;
         private const byte DEFAULT_HOTKEY_CHAR = 77;
 
         #endregion Defaults
